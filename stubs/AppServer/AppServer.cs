@@ -6,6 +6,7 @@ namespace AppServer
     using System.Collections.Generic;
     using System.Linq;
     using System.ServiceModel;
+    using System.ServiceModel.Channels;
     using System.ServiceModel.Description;
     using System.Threading;
     using KactusDiscovery;
@@ -21,7 +22,14 @@ namespace AppServer
         public static ServiceHost Open(int port)
         {
             ServiceHost host = new ServiceHost(typeof(AppServerService));
-            ServiceEndpoint endpoint = host.AddServiceEndpoint(typeof(IKAcParacWCF), new NetTcpBinding(SecurityMode.None),
+            // NetTcpBinding(SecurityMode.None) on the wire. Mono can miss a connection that comes in just as it
+            // starts to wait for one, and then serves it only when that wait times out: without NetTcpBinding's
+            // transaction-flow layer the wait is ReceiveTimeout, not ten minutes.
+            CustomBinding binding = new CustomBinding(new BinaryMessageEncodingBindingElement(), new TcpTransportBindingElement())
+            {
+                ReceiveTimeout = TimeSpan.FromSeconds(1)
+            };
+            ServiceEndpoint endpoint = host.AddServiceEndpoint(typeof(IKAcParacWCF), binding,
                 "net.tcp://localhost:" + port + "/IKAcParacWCF");
             KnownTypesBehavior.ApplyTo(endpoint);
             host.Open();
