@@ -125,20 +125,12 @@ namespace KAcParacBD {
                     return ls_return;
                 }
             }
-            catch (System.TimeoutException)
+            catch (System.TimeoutException e)
             {
+                // El servidor pudo haber completado la llamada: se reconecta sin volver a invocarla
                 InicializaServer();
 
-                object ls_return = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-
-                if (ls_return == null)
-                {
-                    return System.DBNull.Value;
-                }
-                else
-                {
-                    return ls_return;
-                }
+                throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + e.Message);
             }
             catch (System.Exception e)
             {
@@ -372,6 +364,10 @@ namespace KAcParacBD {
             g_valueA = valueA;
             g_valueB = valueB;
 
+            if (com != null)
+            {
+                ((System.ServiceModel.IClientChannel)com).Abort();
+            }
             com = new ServiceWrapper<ServiceReference.IKAcParacWCF>(valueA, valueB).Channel;
         }
 
@@ -399,13 +395,13 @@ namespace KAcParacBD {
             {
                 p_data_out = 0;
                 p_txtError = e.Message;
-                return 0;
+                return 1;
             }
             catch (System.TimeoutException e)
             {
                 p_data_out = 0;
                 p_txtError = e.Message;
-                return 0;
+                return 1;
             }
             catch (System.Exception e)
             {
@@ -609,18 +605,12 @@ namespace KAcParacBD {
 
                 return lnOUT;
             }
-            catch (System.TimeoutException)
+            catch (System.TimeoutException e)
             {
+                // El servidor pudo haber completado la llamada: se reconecta sin volver a invocarla
                 InicializaServer();
 
-                object[] lDataIN = (object[])pDataIN;
-
-                object[] lDataOUT;
-
-                int lnOUT = com.EjecutarSQL(lDataIN, out lDataOUT, out pStError);
-                pDataOUT = lDataOUT;
-
-                return lnOUT;
+                throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + "  " + e.Message);
             }
             catch (System.Exception e)
             {

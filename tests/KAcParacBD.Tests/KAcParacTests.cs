@@ -57,6 +57,9 @@ namespace KAcParacBD.Tests
             Assert.Equal("", error);
             Assert.Equal(1, Kactus.ProgramLogin(new object[] { "" }, out dataOut, out error));
             Assert.Equal("The user is missing", error);
+            host.Abort();
+            Assert.Equal(1, Kactus.ProgramLogin(new object[] { "ana" }, out dataOut, out error));
+            Assert.NotEmpty(error);
         }
 
         [Fact]
@@ -159,11 +162,15 @@ namespace KAcParacBD.Tests
             object parameters = "x";
             object owner = null;
             Assert.Equal("ana", ((object[])AppServer.AS_GetRecords("Prov", 1, out count, 0, "", ref parameters, ref owner))[6]);
+            // Under Mono the first call on a channel to a restarted server times out: an update or a statement
+            // that timed out may have been done, so it is reported, not sent again, and the next call goes through.
             RestartServer();
+            Assert.Throws<COMException>(() => AppServer.AS_ApplyUpdates("Prov", "d", 1, out count, ref owner));
             Assert.Equal("d", AppServer.AS_ApplyUpdates("Prov", "d", 1, out count, ref owner));
             RestartServer();
             object dataOut;
             string error;
+            Assert.Throws<COMException>(() => Kactus.EjecutarSQL(new object[] { "SELECT" }, out dataOut, out error));
             Assert.Equal(1, Kactus.EjecutarSQL(new object[] { "SELECT" }, out dataOut, out error));
             Assert.Equal("ana", ((object[])dataOut)[1]);
             RestartServer();
