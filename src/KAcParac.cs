@@ -76,7 +76,7 @@ namespace KAcParacBD {
     [GuidAttribute("98A19BC7-C9D1-4C29-968A-0FFD2F6D032B"),ComVisibleAttribute(true)]
     public interface IKAcParac
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string host, string port);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);
         DateTime BuscarFechaServidor();
@@ -338,8 +338,8 @@ namespace KAcParacBD {
         object g_data_in;
         object g_data_out;
         string g_Txterror;
-        string g_valueA;
-        string g_valueB;
+        string g_host;
+        string g_port;
 
         private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
@@ -351,7 +351,7 @@ namespace KAcParacBD {
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
 
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
@@ -359,16 +359,16 @@ namespace KAcParacBD {
             }
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string host, string port)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_host = host;
+            g_port = port;
 
             if (com != null)
             {
                 ((System.ServiceModel.IClientChannel)com).Abort();
             }
-            com = new ServiceWrapper<ServiceReference.IKAcParacWCF>(valueA, valueB).Channel;
+            com = new ServiceWrapper<ServiceReference.IKAcParacWCF>(host, port).Channel;
         }
 
         public int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError)

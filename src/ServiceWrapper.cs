@@ -7,15 +7,15 @@ namespace KactusDiscovery
     using System.ServiceModel;
     using System.ServiceModel.Description;
 
-    /// <summary>Opens a sessionful net.tcp channel to the application server at valueA (host) and valueB (port).</summary>
+    /// <summary>Opens a sessionful net.tcp channel to the application server at host:port.</summary>
     public class ServiceWrapper<T>
     {
         public T Channel { get; private set; }
 
-        public ServiceWrapper(string valueA, string valueB)
+        public ServiceWrapper(string host, string port)
         {
             ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
-                new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name));
+                new EndpointAddress("net.tcp://" + host + ":" + port + "/" + typeof(T).Name));
             KnownTypesBehavior.ApplyTo(factory.Endpoint);
             Channel = factory.CreateChannel();
         }
