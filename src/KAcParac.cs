@@ -213,7 +213,7 @@ namespace KAcParacBD {
             
             try
             {
-                return com.AS_DataRequest(ProviderName, (object[])laParameters);                
+                return com.AS_DataRequest(ProviderName, laParameters);                
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -223,7 +223,7 @@ namespace KAcParacBD {
                 
                 // Si el servidor se reinicio se debe volver a conectar y volver a invocar el metodo
                 InicializaServer();
-                return com.AS_DataRequest(ProviderName, (object[])laParameters);
+                return com.AS_DataRequest(ProviderName, laParameters);
             }
             catch (System.TimeoutException e)
             {
@@ -529,8 +529,7 @@ namespace KAcParacBD {
             {
                 object[] lDataIN = (object[])pDataIN;
                 
-                int lnOUT = com.GenerarRMT(lDataIN);
-                return lnOUT;
+                return com.GenerarRMT(lDataIN);
             }
             catch (System.ServiceModel.FaultException e)
             {
